@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GamePlayExample : MonoBehaviour {
+
+
+
+
+  	public GUIStyle style;
+
+	void Awake () {
+
+
+
+	}
+	void OnGUI() {
+
+	}
+
+}
