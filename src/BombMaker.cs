@@ -15,8 +15,7 @@ public class BombMaker : MonoBehaviour {
 		this.gameplay = gameplay;
 		GameObject bomb = null;
 		// The requested type is used while it has stock; otherwise it falls back to the other
-		// type. With both counters at 0, bomb stays null, yet it is still queued and a countdown
-		// still starts.
+		// type. With both counters at 0, nothing is dropped.
 		if (gameplay.ui.bomb_counter.GetValue() > 0 && type == Bomb.BombType.SimpleBomb) {
 			bomb = Instantiate (Resources.Load ("Objects/Bomb", typeof(GameObject)), 
 			                    new Vector3(transform.position.x, transform.position.y,
@@ -46,6 +45,8 @@ public class BombMaker : MonoBehaviour {
 			bomb.AddComponent<Bomb>().type = Bomb.BombType.SuperBomb;
 			gameplay.ui.superbomb_counter.SetValue(gameplay.ui.superbomb_counter.GetValue()-1);
 		}
+		if (bomb == null)
+			return;
 		activated_bombs.Add (bomb);
 		gameplay.sound_player.Play (SoundPlayer.SoundType.DropBomb);
 		gameplay.sound_player.Play (SoundPlayer.SoundType.Sparkler, 0.01f);
