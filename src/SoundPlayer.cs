@@ -38,26 +38,26 @@ public class SoundPlayer {
 	}
 
 	public void Play(SoundType type) {
-		Play(type, 0f, false);
+		Play(type, 0f);
 	}
 
 	public void Play(SoundType type, float delay) {
-		Play(type, delay, false);
+		if (sources.ContainsKey(type))
+			sources[type].PlayDelayed(delay);
 	}
 
-	public void Play(SoundType type, bool stop_others) {
-		Play(type, 0f, stop_others);
+	public void Play(SoundType type, bool loop) {
+		Play(type, 0f, loop);
 	}
 
 	/// <summary>
-	/// With stop_others, as on a win or a loss, every other sound stops first.
+	/// With loop, as the win and lose tunes that take over from the music, the sound repeats until
+	/// it is stopped.
 	/// </summary>
-	public void Play(SoundType type, float delay, bool stop_others) {
-		if (stop_others)
-			foreach (AudioSource source in sources.Values)
-				source.Stop();
+	public void Play(SoundType type, float delay, bool loop) {
 		if (sources.ContainsKey(type))
-			sources[type].PlayDelayed(delay);
+			sources[type].loop = loop;
+		Play(type, delay);
 	}
 
 	public void Stop(SoundType type) {

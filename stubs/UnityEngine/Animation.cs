@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default, Loop, PingPong }
 
 	public struct Keyframe
 	{
@@ -92,7 +92,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Moves the playing states on by this frame's game time and applies their curves. A clip that
-		/// neither loops nor clamps stops at its end and rewinds to 0.
+		/// does not loop stops at its end and rewinds to 0.
 		/// </summary>
 		internal void Advance()
 		{
@@ -105,11 +105,8 @@ namespace UnityEngine
 				else if (t >= length || t <= 0)
 				{
 					t = Math.Max(0, Math.Min(length, t));
-					if (s.wrapMode != WrapMode.ClampForever)
-					{
-						s.playing = false;
-						s.time = 0;
-					}
+					s.playing = false;
+					s.time = 0;
 				}
 				Apply(s.clip, t);
 			}

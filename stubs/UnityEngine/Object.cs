@@ -120,7 +120,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active_self; } }
 		public bool activeInHierarchy
 		{
 			get { return active_self && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -191,12 +190,11 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(type.ToString());
 			go.AddComponent<Renderer>();
-			go.AddComponent<BoxCollider>();
 			return go;
 		}
 	}
 
-	public enum PrimitiveType { Sphere, Cube }
+	public enum PrimitiveType { Sphere }
 
 	public class Component : Object
 	{
@@ -242,20 +240,19 @@ namespace UnityEngine
 		/// <summary>
 		/// Runs to the first yield now; the rest runs frame by frame while the object is active.
 		/// </summary>
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
+		public void StartCoroutine(IEnumerator routine) { StartCoroutine(routine, null); }
 
-		public Coroutine StartCoroutine(string methodName, object value = null)
+		public void StartCoroutine(string methodName, object value = null)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
+			StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
 		}
 
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		void StartCoroutine(IEnumerator routine, string methodName)
 		{
 			Routine r = new Routine { body = routine, name = methodName };
 			routines.Add(r);
 			Step(r);
-			return new Coroutine();
 		}
 
 		public void StopCoroutine(string methodName) { routines.RemoveAll(r => r.name == methodName); }
@@ -290,10 +287,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float until;
 		public WaitForSeconds(float seconds) { until = Time.time + seconds; }

@@ -6,9 +6,8 @@ using UnityEngine;
 
 public class CEvent
 {
-	public string name;
 	public object data;
-	public CEvent(string name, object data) { this.name = name; this.data = data; }
+	public CEvent(object data) { this.data = data; }
 }
 
 public class GooglePurchaseTemplate
@@ -60,7 +59,7 @@ public class AndroidInAppPurchaseManager
 	void dispatch(string eventName, BillingResult result)
 	{
 		if (!listeners.ContainsKey(eventName)) return;
-		foreach (Action<CEvent> handler in listeners[eventName].ToArray()) handler(new CEvent(eventName, result));
+		foreach (Action<CEvent> handler in listeners[eventName].ToArray()) handler(new CEvent(result));
 	}
 
 	public void loadStore(string base64EncodedPublicKey)

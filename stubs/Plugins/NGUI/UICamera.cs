@@ -5,13 +5,13 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { Always, BasedOnDelta }
 
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
 		public Vector2 totalDelta;
-		public ClickNotification clickNotification = ClickNotification.Always;
+		public ClickNotification clickNotification;
 	}
 
 	public static RaycastHit lastHit;
@@ -62,14 +62,13 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
-	/// <summary>Lets go; it is a click unless the object asked for none or was dragged.</summary>
+	/// <summary>Lets go; it is a click unless the object asked for clicks based on delta and was dragged.</summary>
 	public static void Release()
 	{
 		if (pressed == null) return;
 		GameObject g = pressed;
 		pressed = null;
 		g.SendMessage("OnPress", false);
-		ClickNotification n = currentTouch.clickNotification;
-		if (n == ClickNotification.Always || (n == ClickNotification.BasedOnDelta && currentTouch.totalDelta.magnitude < 10)) g.SendMessage("OnClick");
+		if (currentTouch.clickNotification == ClickNotification.Always || currentTouch.totalDelta.magnitude < 10) g.SendMessage("OnClick");
 	}
 }

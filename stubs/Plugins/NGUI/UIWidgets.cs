@@ -18,12 +18,12 @@ public class UIFont : MonoBehaviour { }
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center, Left }
 
 	public Color color = Color.white;
 	public int depth;
 	public int width, height;
-	public Pivot pivot = Pivot.Center;
+	public Pivot pivot;
 
 	/// <summary>Size in its own local units.</summary>
 	internal virtual Vector2 localSize { get { return new Vector2(width, height); } }
@@ -49,7 +49,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public string text = "";
 	public UIFont font;
@@ -97,9 +97,9 @@ public class UIButton : MonoBehaviour
 /// </summary>
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { Center, BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight }
 
-	public Side side = Side.Center;
+	public Side side;
 	public Vector2 relativeOffset;
 	public GameObject container;
 	public Camera uiCamera;
@@ -125,10 +125,10 @@ public class UIAnchor : MonoBehaviour
 	}
 }
 
-/// <summary>Sizes its widget to the screen, plus padding pixels, along its style's axes.</summary>
+/// <summary>Sizes its widget to the screen's width, or to the whole screen, plus padding pixels.</summary>
 public class UIStretch : MonoBehaviour
 {
-	public enum Style { None, Horizontal, Vertical, Both }
+	public enum Style { Horizontal, Both }
 
 	public Style style;
 	public int padding;
@@ -136,7 +136,7 @@ public class UIStretch : MonoBehaviour
 	void Update()
 	{
 		UIWidget widget = GetComponent<UIWidget>();
-		if (style == Style.Horizontal || style == Style.Both) widget.width = Screen.width + padding;
-		if (style == Style.Vertical || style == Style.Both) widget.height = Screen.height + padding;
+		widget.width = Screen.width + padding;
+		if (style == Style.Both) widget.height = Screen.height + padding;
 	}
 }
