@@ -7,10 +7,7 @@ using UnityEngine;
 public class NGUIHelper {
 	public enum ButtonType { MenuButton, GameButton }
 
-	private MonoBehaviour behaviour;
-
 	public NGUIHelper(MonoBehaviour mb) {
-		behaviour = mb;
 	}
 
 	public void AddRootObject(GameObject root) {

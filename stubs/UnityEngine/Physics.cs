@@ -58,7 +58,7 @@ namespace UnityEngine
 			return new Bounds((min + max) / 2, max - min);
 		}
 
-		static IEnumerable<Collider> Colliders()
+		static Collider[] Colliders()
 		{
 			return Engine.Active().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
 		}
@@ -111,7 +111,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step()
 		{
-			Collider[] all = Colliders().ToArray();
+			Collider[] all = Colliders();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
 			foreach (Collider trigger in all.Where(c => c.isTrigger))
 			{
