@@ -22,11 +22,12 @@ public class AStarPathfinder : MonoBehaviour
         }
 
         /// <summary>
-        /// Manhattan distance, used as the A* heuristic: (1,2) to (4,0) is 3 + 2 = 5.
+        /// Steps when a diagonal step costs 1 as a straight one does, used as the A* heuristic:
+        /// (1,2) to (4,0) is 3.
         /// </summary>
         public int Distance(GridPosition other)
         {
-            return Mathf.Abs(other.x - x) + Mathf.Abs(other.y - y);
+            return Mathf.Max(Mathf.Abs(other.x - x), Mathf.Abs(other.y - y));
         }
 
 
@@ -186,11 +187,10 @@ public class AStarPathfinder : MonoBehaviour
                         var path = new List<Vector3>();
                         var current = current_pos.Value;
                         path.Add(endPosition);
-                        // The start node keeps the default cameFrom (0,0), which ends the walk
-                        // back. The start cell's position is included, and the end cell is
-                        // replaced by the exact endPosition; if start and end share a cell, the
-                        // path is just endPosition.
-                        while (current != null && current.cameFrom != GridPosition.zero)
+                        // The walk back ends at the start node. The start cell's position is
+                        // included, and the end cell is replaced by the exact endPosition; if
+                        // start and end share a cell, the path is just endPosition.
+                        while (current != null && current != startNode)
                         {
                             path.Insert(0, GetWorldPosition(current.cameFrom));
                             current = nodes[current.cameFrom];

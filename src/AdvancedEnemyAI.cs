@@ -150,6 +150,10 @@ public class AdvancedEnemyAI : EnemyAI
             else
             {
                 waypoints = getNearWaypoints(700);
+                if (waypoints.Length == 0)
+                {
+                    return;
+                }
                 target = waypoints[Random.Range(0, waypoints.Length)];
             }
             // The result arrives on a later frame; until it does, path stays null or used up, and
@@ -164,8 +168,8 @@ public class AdvancedEnemyAI : EnemyAI
                 path = new List<Vector3>();
                 path.Clear();
                 path.AddRange(p);
+                k = 0;
             });
-            k = 0;
         }
     }
     

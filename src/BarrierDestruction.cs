@@ -30,7 +30,7 @@ public class BarrierDestruction : MonoBehaviour {
 				part.rigidbody.drag = Random.Range (0.5f, 2f);
 				part.rigidbody.angularDrag = Random.Range (1f, 2f);
 				part.rigidbody.mass = Random.Range (0.2f, 2f);
-				part.rigidbody.AddExplosionForce (force, t.position, radius);
+				part.rigidbody.AddExplosionForce (force, transform.position, radius);
 
 				Animation alpha_anim = part.AddComponent<Animation> ();
 				alpha_anim.AddClip (anim_helper.getMaterialAlphaAnimation(new string[]{"_Color.a", "_OutlineColor.a"}), "alpha_anim");

@@ -321,7 +321,7 @@ public class MainMenu : MonoBehaviour {
 		GameObject continue_button = new GameObject("ContinueButton");
 		// Continue is greyed when no level has been cleared. ClearedLevels is read twice with the
 		// same default of 0.
-		gui.AddTextButton(continue_button, "Continue", font, UILabel.Effect.Outline, 3, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? Color.white : gray, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? orange : Color.gray, gui.fontSizeToVector(17), scp.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddTextButton(continue_button, "Continue", font, UILabel.Effect.Outline, 3, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? Color.white : gray, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? orange : gray, gui.fontSizeToVector(17), scp.transform, NGUIHelper.ButtonType.MenuButton);
 		gui.AddAnchor(continue_button, UIAnchor.Side.Center, 0f, -0.18f);
 	}
 	
@@ -345,9 +345,7 @@ public class MainMenu : MonoBehaviour {
 			gui.SetAnchor (GameObject.Find ("FullVersionButton"), -0.22f, 0.2f);
 			gui.SetAnchor (GameObject.Find ("BombTimeButton"), -0.655f, -2f);
 			gui.SetAnchor (GameObject.Find ("ImmortalButton"), -0.81f, -4f);
-			// Unlike the English branch, this switch is moved to the same vertical offset as the
-			// immortal button rather than a small offset.
-			gui.SetAnchor (GameObject.Find ("ImmortalSwitchButton"), 0.19f, -4f);
+			gui.SetAnchor (GameObject.Find ("ImmortalSwitchButton"), 0.19f, 0.02f);
 		}
 		else {
 			gui.SetAnchor (GameObject.Find ("PlayButton"), -0.13f, 1);

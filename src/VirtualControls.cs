@@ -85,13 +85,11 @@ public class VirtualControls : Controls {
 				transform.position += offset;
 			
 				
-				float distance = transform.localPosition.magnitude;
+				float distance = (transform.localPosition - center).magnitude;
 				
 				if (distance > radius)
 				{
-					// The clamp measures from the local origin, not from center; the two only
-					// agree when the widget starts at its parent's origin.
-					transform.localPosition = Vector3.ClampMagnitude(transform.localPosition, radius);
+					transform.localPosition = center + Vector3.ClampMagnitude(transform.localPosition - center, radius);
 				}
 
 				// Example: radius 75 and a knob 30 units right of center give position.x = 0.4.

@@ -50,6 +50,17 @@ public class LevelTests : GameTest
 		Assert.Equal(moved, Player.transform.position);
 		Walk(0, -40, 0.5f);
 		Assert.InRange(moved.z - Player.transform.position.z, 50, 70);
+
+		// A joystick placed off its parent's origin is held within its radius of where it was placed.
+		Engine.LoadLevel(1);
+		GameObject.Find("Joystick").transform.localPosition = new Vector3(50, 0, 0);
+		Engine.Step();
+		VirtualControls joystick = GameObject.Find("Joystick").GetComponent<VirtualControls>();
+		UICamera.Drag("Joystick", new Vector2(200, 0));
+		Assert.Equal(1, joystick.position.x, 3);
+		UICamera.Drag("Joystick", new Vector2(-400, 0));
+		Assert.Equal(-1, joystick.position.x, 3);
+		UICamera.Release();
 	}
 
 	[Fact]

@@ -66,6 +66,8 @@ public class MenuTests : GameTest
 
 		Load(0);
 		Assert.Equal("Назад", Text("BackButton"));
+		Engine.Step();
+		Assert.InRange(GameObject.Find("ImmortalSwitchButton").transform.position.y - GameObject.Find("ImmortalButton").transform.position.y, -0.01f, 0.01f);
 		Tap("OptionsButton");
 		Tap("LanguageButton");
 		Assert.Equal("ENG", Text("LanguageButton"));

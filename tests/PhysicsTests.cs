@@ -150,6 +150,21 @@ public class PhysicsTests : GameTest
 			Engine.Step();
 		}
 		Assert.True(XZDistance(enemy.transform.position, Player.transform.position) < distance - 100);
+
+		// At its path's end the enemy waits for a new path (with Loom off, none arrives) instead of
+		// walking the old one again.
+		GameObject.Find("Loom").SetActive(false);
+		Player.transform.position = new Vector3(100, 0, 100);
+		Engine.Wait(3);
+		Assert.True(XZDistance(enemy.transform.position, new Vector3(200, 0, 100)) < 15);
+
+		// With no waypoint near, a wandering enemy stands.
+		foreach (GameObject waypoint in GameObject.FindGameObjectsWithTag("Waypoint")) Object.Destroy(waypoint);
+		Engine.Step();
+		GameObject far = Object.Instantiate(Resources.Load("Characters/Enemy1", typeof(GameObject)), new Vector3(900, 17.4f, 900), Quaternion.identity) as GameObject;
+		far.AddComponent<AdvancedEnemyAI>().SetAIParameters(60, 1, 400, 360);
+		Engine.Step(5);
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]

@@ -224,6 +224,7 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
