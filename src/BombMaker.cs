@@ -99,7 +99,7 @@ public class BombMaker : MonoBehaviour {
 		Explode ();
 	}
 
-	void SeteButtonStyle(){
+	void SetButtonStyle(){
 
 	}
 	

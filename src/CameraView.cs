@@ -25,14 +25,14 @@ public class CameraView : MonoBehaviour {
 		
 		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		RaycastHit hit;
-		Vector3 rayrPos= Vector3.zero;
+		Vector3 rayPos= Vector3.zero;
 		
-		// If the ray hits nothing, rayrPos stays at zero and the offset becomes the main camera's
+		// If the ray hits nothing, rayPos stays at zero and the offset becomes the main camera's
 		// position.
 		if (Physics.Raycast(transform.position, transform.forward, out hit)) {
-			rayrPos = hit.point;
+			rayPos = hit.point;
 		}
-		offset = Camera.main.transform.position - rayrPos;
+		offset = Camera.main.transform.position - rayPos;
 	}
 
 	void Update () {

@@ -20,9 +20,9 @@ public class GamePlay : MonoBehaviour {
 	public AnimationHelper animation_helper;
 	public GameUI ui;
 	public SoundPlayer sound_player;
-	string InterstitialUnityId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID"; 
+	string InterstitialUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID"; 
 
-	private bool isCoroutineSarted;
+	private bool isCoroutineStarted;
 	private float delay = 2f;
 
 	void Awake () {
@@ -90,10 +90,10 @@ public class GamePlay : MonoBehaviour {
 		// reused and only gets its unit id changed when it differs.
 		if (PlayerPrefs.GetInt ("fullversion", 0) != 1) {
 			if (Singletone<AndroidAdMobController>.instance.IsInited) {
-				if(!Singletone<AndroidAdMobController>.instance.InterstisialUnitId.Equals(InterstitialUnityId))
-					Singletone<AndroidAdMobController>.instance.SetInterstisialsUnitID(InterstitialUnityId);
+				if(!Singletone<AndroidAdMobController>.instance.InterstisialUnitId.Equals(InterstitialUnitId))
+					Singletone<AndroidAdMobController>.instance.SetInterstisialsUnitID(InterstitialUnitId);
 			} else {
-				Singletone<AndroidAdMobController>.instance.Init(InterstitialUnityId);
+				Singletone<AndroidAdMobController>.instance.Init(InterstitialUnitId);
 			}
 		}
 	}
@@ -118,14 +118,14 @@ public class GamePlay : MonoBehaviour {
 	
 	void Update () {
 		//Game Over
-		if (isLose && !isCoroutineSarted) {
+		if (isLose && !isCoroutineStarted) {
 			StartCoroutine (animation_helper.ReplacePanelWithDelay ("GamePanel", "LosePanel", delay));
-			// The int Random.Range in ShowBanner excludes max, so the free version shows an
+			// The int Random.Range in ShowInterstitial excludes max, so the free version shows an
 			// interstitial about one time in two and the full version about one time in three.
 			if(PlayerPrefs.GetInt("fullversion",0)!=1)
-				ShowBanner(3);
-			else ShowBanner(4);
-			isCoroutineSarted = true;
+				ShowInterstitial(3);
+			else ShowInterstitial(4);
+			isCoroutineStarted = true;
 			sound_player.Stop (SoundPlayer.SoundType.Music);
 			sound_player.Play (SoundPlayer.SoundType.Lose, delay, true);
 		}
@@ -173,7 +173,7 @@ public class GamePlay : MonoBehaviour {
 		}
 	}
 	
-	private void ShowBanner(int max){
+	private void ShowInterstitial(int max){
 			int r = Random.Range (1, max);
 			if(r==1) {
 				Singletone<AndroidAdMobController>.instance.StartInterstitialAd();
@@ -202,19 +202,19 @@ public class GamePlay : MonoBehaviour {
 		int index = Random.Range(-5, 5);
 		if (1 <= index && index <= 3) {
 			GameObject bonus = Instantiate (Resources.Load ("Objects/Bonus" + index.ToString(), typeof(GameObject)), position, Quaternion.identity) as GameObject;
-			Bonus bonus_scrpit = bonus.AddComponent<Bonus> ();
-			bonus_scrpit.gameplay = this;
+			Bonus bonus_script = bonus.AddComponent<Bonus> ();
+			bonus_script.gameplay = this;
 			switch (index) {
 				case 1:
-				bonus_scrpit.type = Bonus.BonusType.BombBonus;
+				bonus_script.type = Bonus.BonusType.BombBonus;
 				break;
 
 				case 2:
-				bonus_scrpit.type = Bonus.BonusType.SuperBombBonus;
+				bonus_script.type = Bonus.BonusType.SuperBombBonus;
 				break;
 
 				case 3:
-				bonus_scrpit.type = Bonus.BonusType.TimeBonus;
+				bonus_script.type = Bonus.BonusType.TimeBonus;
 				break;		
 			}
 		}

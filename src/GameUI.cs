@@ -243,10 +243,9 @@ public class GameUI : MonoBehaviour {
         gui.AddAnchor(next_level_button, UIAnchor.Side.Center, 0f, -0.06f);
 
 
-        // The variable name aside, this is the Exit button on the win panel.
-        GameObject new_game_button = new GameObject("ExitButton");  
-        gui.AddTextButton(new_game_button, "Exit", font, UILabel.Effect.Outline, 3, Color.white, new Color32(255, 180, 0, 255), gui.fontSizeToVector(14),  win_panel.transform, NGUIHelper.ButtonType.GameButton);
-        gui.AddAnchor(new_game_button, UIAnchor.Side.Center, 0f, -0.178f);
+        GameObject exit_button = new GameObject("ExitButton");  
+        gui.AddTextButton(exit_button, "Exit", font, UILabel.Effect.Outline, 3, Color.white, new Color32(255, 180, 0, 255), gui.fontSizeToVector(14),  win_panel.transform, NGUIHelper.ButtonType.GameButton);
+        gui.AddAnchor(exit_button, UIAnchor.Side.Center, 0f, -0.178f);
     }
     private void Update(){
         // After a purchase made on the demo-complete screen, the panel is rewritten in place. The
@@ -255,20 +254,20 @@ public class GameUI : MonoBehaviour {
             isDemo = false;
 
             GameObject demo = GameObject.Find("DemoCompleteLabel");
-            GameObject unlockBit = GameObject.Find("UnlockButton");
+            GameObject unlock_button = GameObject.Find("UnlockButton");
 
             demo.name = "YouWinLabel";
-            unlockBit.name = "NextLevelButton";
-            unlockBit.GetComponent<GameButtonsListener>().buttonName = unlockBit.name;
+            unlock_button.name = "NextLevelButton";
+            unlock_button.GetComponent<GameButtonsListener>().buttonName = unlock_button.name;
 
             // Text is set by hand here because the labels were built with untranslated strings,
             // and any language other than English gets Russian.
             if(Translation.getInstance().getCurrentLanguage() == "English"){
                 demo.GetComponent<UILabel>().text = "You Win";
-                unlockBit.GetComponentInChildren<UILabel>().text = "Next Level";
+                unlock_button.GetComponentInChildren<UILabel>().text = "Next Level";
             }else{
                 demo.GetComponent<UILabel>().text = "Вы выиграли!";
-                unlockBit.GetComponentInChildren<UILabel>().text = "След. уровень";
+                unlock_button.GetComponentInChildren<UILabel>().text = "След. уровень";
             }
         }
     }
