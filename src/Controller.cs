@@ -7,7 +7,7 @@ using UnityEngine;
 public class Controller : MonoBehaviour
 {
     private GameObject player;
-    private Animation animation;
+    private Animation playerAnimation;
     private string currentAnimationName;
     private CharacterController controller;
     private Controls controls;
@@ -36,15 +36,15 @@ public class Controller : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
         controller = player.GetComponent<CharacterController>();
-        animation = player.GetComponent<Animation>();
+        playerAnimation = player.GetComponent<Animation>();
 
-        animation["Idle"].speed = idleAnimationSpeed;
-        animation["Idle"].wrapMode = WrapMode.PingPong;
-        animation["Walk"].speed = walkAnimationSpeed;
-        animation["Jump"].speed = jumpAnimationSpeed;
-        animation["Death"].speed = deathAnimationSpeed;
-        animation["Shock"].speed = shockAnimationSpeed;
-        animation["Shock"].wrapMode = WrapMode.Loop;
+        playerAnimation["Idle"].speed = idleAnimationSpeed;
+        playerAnimation["Idle"].wrapMode = WrapMode.PingPong;
+        playerAnimation["Walk"].speed = walkAnimationSpeed;
+        playerAnimation["Jump"].speed = jumpAnimationSpeed;
+        playerAnimation["Death"].speed = deathAnimationSpeed;
+        playerAnimation["Shock"].speed = shockAnimationSpeed;
+        playerAnimation["Shock"].wrapMode = WrapMode.Loop;
 
         currentAnimationName = "Idle";
 
@@ -71,7 +71,7 @@ public class Controller : MonoBehaviour
     {
         if (gameplay.isGameActive())
         {
-            animation.CrossFade(currentAnimationName);
+            playerAnimation.CrossFade(currentAnimationName);
             MoveCharacter(controls.hOffset, controls.vOffset, controls.getDirection());
         }
     }
@@ -92,12 +92,12 @@ public class Controller : MonoBehaviour
         if (Mathf.Abs(h) > 0 || Mathf.Abs(v) > 0)
         {
             currentAnimationName = "Walk";
-            animation[currentAnimationName].speed = walkAnimationSpeed;
+            playerAnimation[currentAnimationName].speed = walkAnimationSpeed;
         }
         else if ((h == 0) && (v == 0))
         {
             currentAnimationName = "Idle";
-            animation[currentAnimationName].speed = idleAnimationSpeed;
+            playerAnimation[currentAnimationName].speed = idleAnimationSpeed;
         }
 
         // The direction is already scaled by walkSpeed and deltaTime in Controls, so it is used as

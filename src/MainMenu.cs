@@ -3,7 +3,7 @@ using UnityEngine;
 public class MainMenu : MonoBehaviour {
 	#region View elements
 	private UIFont font;
-	private GameObject root, camera;
+	private GameObject root, ui_camera;
 	private Color32 orange = new Color32(255,180,0,255);
 	private Color32 gray = new Color32(180,180,180,255);
 	private GameObject anchor;
@@ -59,12 +59,12 @@ public class MainMenu : MonoBehaviour {
 		root = new GameObject ("UIRoot");
 		gui.AddRootObject (root);
 		
-		camera = new GameObject ("Camera");
-		gui.AddCamera (camera, root.transform);
+		ui_camera = new GameObject ("Camera");
+		gui.AddCamera (ui_camera, root.transform);
 		anchor = new GameObject ("Anchor");
 		// All panels hang off this centre anchor. The anchor offsets used later are fractions of
 		// the screen, so the layout scales with resolution.
-		gui.AddAnchor(anchor, UIAnchor.Side.Center, 0, 0, camera.transform);
+		gui.AddAnchor(anchor, UIAnchor.Side.Center, 0, 0, ui_camera.transform);
 		
 		// The font is taken from a prefab instance. If the resource is missing, f is null and
 		// GetComponent throws, so every later button would fail.
