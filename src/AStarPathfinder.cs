@@ -100,11 +100,11 @@ public class AStarPathfinder : MonoBehaviour
         {
             for (int z = 0; z < height; z++)
             {
-                Vector3 localPos = topLeftCorner + new Vector3(x * nodeSize, 0, z * nodeSize);
+                Vector3 rayOrigin = topLeftCorner + new Vector3(x * nodeSize, 0, z * nodeSize);
                 cells[x, z] = new GridCell();
                 RaycastHit hitInfo;
                 // A cell whose ray hits nothing stays unwalkable and keeps height 0.
-                if (Physics.Raycast(localPos, -Vector3.up, out hitInfo, raySize))
+                if (Physics.Raycast(rayOrigin, -Vector3.up, out hitInfo, raySize))
                 {
                     cells[x, z].height = hitInfo.point.y;
                     if (isWalkableLayer(hitInfo.collider.gameObject.layer, layers))

@@ -15,7 +15,7 @@ public class AdvancedEnemyAI : EnemyAI
     private bool isFollow = false;
     private float curTime;
     private float delay;
-    int k = 1;
+    int pathIndex = 1;
 
     void Start()
     {
@@ -108,9 +108,9 @@ public class AdvancedEnemyAI : EnemyAI
 
         // Движение по пути
 
-        if ((path != null) && (k < path.Count))
+        if ((path != null) && (pathIndex < path.Count))
         {
-            Vector3 destPoint = path[k];
+            Vector3 destPoint = path[pathIndex];
             destPoint.y = transform.position.y;
             Vector3 destination = destPoint - transform.position;
             // Within 10 units of a path point the enemy waits delay seconds, then moves on to the
@@ -123,7 +123,7 @@ public class AdvancedEnemyAI : EnemyAI
                 }
                 if ((Time.time - curTime) >= delay)
                 {
-                    k++;
+                    pathIndex++;
                     curTime = 0;
                 }
             }
@@ -168,7 +168,7 @@ public class AdvancedEnemyAI : EnemyAI
                 path = new List<Vector3>();
                 path.Clear();
                 path.AddRange(p);
-                k = 0;
+                pathIndex = 0;
             });
         }
     }

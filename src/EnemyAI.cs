@@ -82,10 +82,10 @@ public class EnemyAI : MonoBehaviour
     {
         // Both ends are lifted to height 37, so the ray is horizontal; the first collider hit must
         // carry the Player tag, so anything in between blocks it.
-        var worldPos = VectorHelper.getVectorWithY(gameplay.player.transform.position, 37);
-        var thisObject = VectorHelper.getVectorWithY(transform.position, 37);
+        var playerPosition = VectorHelper.getVectorWithY(gameplay.player.transform.position, 37);
+        var position = VectorHelper.getVectorWithY(transform.position, 37);
         RaycastHit hit;
-        if (Physics.Raycast(thisObject, worldPos - thisObject, out hit))
+        if (Physics.Raycast(position, playerPosition - position, out hit))
         {
             if (hit.collider.tag == "Player")
             {

@@ -76,9 +76,9 @@ public class GameUI : MonoBehaviour {
         gui.AddAnchor(bomb_button, UIAnchor.Side.BottomRight, -0.15f,0.2f);
 
 
-            GameObject bomb_counter_label = new GameObject("CounterLabel");
-            gui.AddLabel(bomb_counter_label, "", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), gui.fontSizeToVector(13), bomb_button.transform);   
-            gui.AddAnchor(bomb_counter_label, UIAnchor.Side.BottomRight, -0.15f,0.21f);
+            GameObject bomb_button_label = new GameObject("CounterLabel");
+            gui.AddLabel(bomb_button_label, "", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), gui.fontSizeToVector(13), bomb_button.transform);   
+            gui.AddAnchor(bomb_button_label, UIAnchor.Side.BottomRight, -0.15f,0.21f);
 
 		GameObject white_line = new GameObject("WhiteLine");
         Texture white_line_texture = Resources.Load("Interface/GameInterface/PoloskaVerx") as Texture;
@@ -96,27 +96,27 @@ public class GameUI : MonoBehaviour {
         // Awake.
         score_counter = score_counter_label.AddComponent("GameCounter") as GameCounter;
 
-		GameObject bomb_counter_label_1 = new GameObject("BombCounter");     
-        gui.AddLabel(bomb_counter_label_1, "", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(11), game_panel.transform);   
-        gui.AddAnchor(bomb_counter_label_1, UIAnchor.Side.TopLeft, 0.16f,-0.05f);   
+		GameObject bomb_counter_label = new GameObject("BombCounter");     
+        gui.AddLabel(bomb_counter_label, "", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(11), game_panel.transform);   
+        gui.AddAnchor(bomb_counter_label, UIAnchor.Side.TopLeft, 0.16f,-0.05f);   
 
-		Texture b_l = Resources.Load("Interface/GameInterface/Boomb001") as Texture;
-		GameObject bomb_button_image_left = new GameObject("BombCounterImage");
-        gui.AddSprite(bomb_button_image_left, b_l, false, game_panel.transform);
-        gui.AddAnchor(bomb_button_image_left, UIAnchor.Side.TopLeft, 0.215f,-0.05f);   
+		Texture bomb_counter_texture = Resources.Load("Interface/GameInterface/Boomb001") as Texture;
+		GameObject bomb_counter_image = new GameObject("BombCounterImage");
+        gui.AddSprite(bomb_counter_image, bomb_counter_texture, false, game_panel.transform);
+        gui.AddAnchor(bomb_counter_image, UIAnchor.Side.TopLeft, 0.215f,-0.05f);   
 
-        bomb_counter = bomb_counter_label_1.AddComponent("GameCounter") as GameCounter;
+        bomb_counter = bomb_counter_label.AddComponent("GameCounter") as GameCounter;
 
-		GameObject bomb_counter_label_2 = new GameObject("SuperBombCounter");     
-        gui.AddLabel(bomb_counter_label_2, "", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(11), game_panel.transform);   
-        gui.AddAnchor(bomb_counter_label_2, UIAnchor.Side.TopLeft, 0.3f,-0.05f);   
+		GameObject superbomb_counter_label = new GameObject("SuperBombCounter");     
+        gui.AddLabel(superbomb_counter_label, "", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(11), game_panel.transform);   
+        gui.AddAnchor(superbomb_counter_label, UIAnchor.Side.TopLeft, 0.3f,-0.05f);   
 
-		Texture b_l_2 = Resources.Load("Interface/GameInterface/Boomb002") as Texture;
-		GameObject bomb_button_image_right = new GameObject("SuperBombCounterImage");
-        gui.AddSprite(bomb_button_image_right, b_l_2, false, game_panel.transform);
-        gui.AddAnchor(bomb_button_image_right, UIAnchor.Side.TopLeft, 0.355f,-0.05f);  
+		Texture superbomb_counter_texture = Resources.Load("Interface/GameInterface/Boomb002") as Texture;
+		GameObject superbomb_counter_image = new GameObject("SuperBombCounterImage");
+        gui.AddSprite(superbomb_counter_image, superbomb_counter_texture, false, game_panel.transform);
+        gui.AddAnchor(superbomb_counter_image, UIAnchor.Side.TopLeft, 0.355f,-0.05f);  
 
-        superbomb_counter = bomb_counter_label_2.AddComponent("GameCounter") as GameCounter;
+        superbomb_counter = superbomb_counter_label.AddComponent("GameCounter") as GameCounter;
 
         GameObject pause_button = new GameObject("PauseButton");     
         gui.AddTextButton(pause_button, "", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), new Color32(255, 180, 0, 255), gui.fontSizeToVector(17),  game_panel.transform, NGUIHelper.ButtonType.GameButton);
@@ -149,12 +149,12 @@ public class GameUI : MonoBehaviour {
         else
             enemy_image = Resources.Load("Interface/GameInterface/Vrag") as Texture;
 		
-        GameObject enemy_counter = new GameObject("EnemyCounterImage");
-        gui.AddSprite(enemy_counter, enemy_image, false, game_panel.transform);
-        gui.AddAnchor(enemy_counter, UIAnchor.Side.TopRight, -0.155f,-0.055f);   
-        enemy_counter.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        GameObject enemy_counter_image = new GameObject("EnemyCounterImage");
+        gui.AddSprite(enemy_counter_image, enemy_image, false, game_panel.transform);
+        gui.AddAnchor(enemy_counter_image, UIAnchor.Side.TopRight, -0.155f,-0.055f);   
+        enemy_counter_image.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
 
-        this.enemy_counter = enemy_counter_label.AddComponent("GameCounter") as GameCounter;
+        enemy_counter = enemy_counter_label.AddComponent("GameCounter") as GameCounter;
 
 
         GameObject level_label = new GameObject("LevelLabel");     

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class LevelTimer : MonoBehaviour {
 	private int time_left;
-	private float t;
-    private UILabel level_timer;
+	private float last_tick;
+    private UILabel timer_label;
     private GamePlay gameplay;
 
     private bool tick_started;
@@ -15,20 +15,20 @@ public class LevelTimer : MonoBehaviour {
 
 	private void Start ()
 	{
-        level_timer = gameObject.GetComponent<UILabel>();
-        level_timer.text = "";
-        t = Time.time;
+        timer_label = gameObject.GetComponent<UILabel>();
+        timer_label.text = "";
+        last_tick = Time.time;
         gameplay = GameObject.Find("MAIN").GetComponent<GamePlay>();
 	}
 
 	private void Update (){
         if(gameplay.isGameActive()){
-            // Mathf.Abs keeps ticking working if t is ahead of Time.time, such as after a scene
-            // reload.
-            if((Mathf.Abs(Time.time - t) >= time_delay) && time_left > 0){
+            // Mathf.Abs keeps ticking working if last_tick is ahead of Time.time, such as after a
+            // scene reload.
+            if((Mathf.Abs(Time.time - last_tick) >= time_delay) && time_left > 0){
                 time_left--;
                 ShowTime(time_left);
-                t = Time.time;
+                last_tick = Time.time;
             }
             // From 9 seconds down to 1, the ticks speed up to every 0.6 s and the text turns red
             // with a warning sound. Going back to 10 or more resets this.
@@ -37,14 +37,14 @@ public class LevelTimer : MonoBehaviour {
                     tick_started = false;
                     gameplay.sound_player.Stop(SoundPlayer.SoundType.EndTime);
                     time_delay = 1;
-                    level_timer.color = new Color32(255, 180, 0, 255);
+                    timer_label.color = new Color32(255, 180, 0, 255);
                 }
             }else if(0 < time_left && time_left < 10){
                 if(!tick_started){
                     tick_started = true;
                     gameplay.sound_player.Play(SoundPlayer.SoundType.EndTime);
                     time_delay = 0.6f;
-                    level_timer.color = Color.red;
+                    timer_label.color = Color.red;
                 }
             }else{
                 gameplay.sound_player.Stop(SoundPlayer.SoundType.EndTime);
@@ -70,6 +70,6 @@ public class LevelTimer : MonoBehaviour {
 		if(Mathf.Floor(time%60) < 10)
 			seconds = "0" + seconds;
 		
-        level_timer.text = minutes + ":" + seconds;
+        timer_label.text = minutes + ":" + seconds;
 	}
 }

@@ -68,8 +68,8 @@ public class MainMenu : MonoBehaviour {
 		
 		// The font is taken from a prefab instance. If the resource is missing, f is null and
 		// GetComponent throws, so every later button would fail.
-		GameObject f = Instantiate(Resources.Load("Interface/FontContainer", typeof(GameObject))) as GameObject;
-		font = f.GetComponent("UIFont") as UIFont;
+		GameObject font_container = Instantiate(Resources.Load("Interface/FontContainer", typeof(GameObject))) as GameObject;
+		font = font_container.GetComponent("UIFont") as UIFont;
 		translator = new GameObject("Translator");
 		translator.AddComponent<Translation>();
 		animation_helper = new AnimationHelper();
@@ -163,9 +163,9 @@ public class MainMenu : MonoBehaviour {
 		gui.AddTextButton (LanguageButton, "ENG", font, UILabel.Effect.Outline, 3, orange, orange, gui.fontSizeToVector(16), options_panel.transform, NGUIHelper.ButtonType.MenuButton);
 		gui.AddAnchor (LanguageButton, UIAnchor.Side.Right, -0.1f, 0.21f);
 		
-		GameObject Languagelbl = new GameObject("LanguageLabel");
-		gui.AddLabel (Languagelbl, "Language:", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(14), "LanguageLabel", options_panel.transform);
-		gui.AddAnchor (Languagelbl, UIAnchor.Side.Right, -0.31f, 0.21f);
+		GameObject LanguageLabel = new GameObject("LanguageLabel");
+		gui.AddLabel (LanguageLabel, "Language:", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(14), "LanguageLabel", options_panel.transform);
+		gui.AddAnchor (LanguageLabel, UIAnchor.Side.Right, -0.31f, 0.21f);
 		
 		
 		GameObject SoundButton = new GameObject("SoundButton");
@@ -179,7 +179,7 @@ public class MainMenu : MonoBehaviour {
 		gui.AddLabel (SoundLabel, "Sound", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(14), "SoundLabel", options_panel.transform);
 		// Sound and Quality labels hang off the Language label, so they move with it when
 		// FixButtonAnchors relocates it.
-		gui.AddAnchor (SoundLabel, UIAnchor.Side.Right, -0.23f, -1.5f, Languagelbl);
+		gui.AddAnchor (SoundLabel, UIAnchor.Side.Right, -0.23f, -1.5f, LanguageLabel);
 		
 		GameObject QualityButton = new GameObject("QualityButton");
 		Texture quality_col = (PlayerPrefs.GetInt("Quality") == 1) ? Resources.Load("Interface/Options/ButtonON") as Texture : Resources.Load("Interface/Options/ButtonOFF") as Texture;
@@ -187,7 +187,7 @@ public class MainMenu : MonoBehaviour {
 		gui.AddAnchor (QualityButton, UIAnchor.Side.Right, -0.08f, -0.015f);
 		GameObject QualityLabel = new GameObject("QualityLabel");
 		gui.AddLabel (QualityLabel, "Quality", font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(14), QualityLabel.name, options_panel.transform);
-		gui.AddAnchor (QualityLabel, UIAnchor.Side.Right, -0.32f, -2.9f, Languagelbl);
+		gui.AddAnchor (QualityLabel, UIAnchor.Side.Right, -0.32f, -2.9f, LanguageLabel);
 		
 		GameObject WebSiteButton = new GameObject("WebSiteButton");
 		gui.AddTextButton(WebSiteButton, "Web Site", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(14), options_panel.transform, NGUIHelper.ButtonType.MenuButton);
@@ -197,14 +197,14 @@ public class MainMenu : MonoBehaviour {
 		// Two objects share the name "BackButton", and the purchase panel adds two more. A lookup
 		// by that name returns whichever comes first, so they are not targeted by Find anywhere
 		// here.
-		GameObject BackButton1 = new GameObject("BackButton");
-		gui.AddTextButton(BackButton1, "Back", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(16), options_panel.transform, NGUIHelper.ButtonType.MenuButton);
-		gui.AddAnchor (BackButton1, UIAnchor.Side.BottomRight, -0.19f, 0.12f);
+		GameObject BackTextButton = new GameObject("BackButton");
+		gui.AddTextButton(BackTextButton, "Back", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(16), options_panel.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddAnchor (BackTextButton, UIAnchor.Side.BottomRight, -0.19f, 0.12f);
 		
-		GameObject BackButton = new GameObject("BackButton");
+		GameObject BackImageButton = new GameObject("BackButton");
 		Texture back_button_bg = Resources.Load("Interface/Options/strelka") as Texture;
-		gui.AddImageButton (BackButton, back_button_bg, options_panel.transform, NGUIHelper.ButtonType.MenuButton);
-		gui.AddAnchor (BackButton, UIAnchor.Side.BottomRight, -0.08f, 0.11f);
+		gui.AddImageButton (BackImageButton, back_button_bg, options_panel.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddAnchor (BackImageButton, UIAnchor.Side.BottomRight, -0.08f, 0.11f);
 	}
 	
 	private void CreatePurchasePanel()
@@ -253,14 +253,14 @@ public class MainMenu : MonoBehaviour {
 		gui.AddImageButton (immortal_switch_button, immortal_col, purchase_panel.transform, NGUIHelper.ButtonType.MenuButton);
 		gui.AddAnchor (immortal_switch_button, UIAnchor.Side.Right, 0.145f, 0.02f, immortal_button);
 		
-		GameObject BackButton1 = new GameObject("BackButton");
-		gui.AddTextButton(BackButton1, "Back", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(16), purchase_panel.transform, NGUIHelper.ButtonType.MenuButton);
-		gui.AddAnchor (BackButton1, UIAnchor.Side.BottomRight, -0.19f, 0.12f);
+		GameObject BackTextButton = new GameObject("BackButton");
+		gui.AddTextButton(BackTextButton, "Back", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(16), purchase_panel.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddAnchor (BackTextButton, UIAnchor.Side.BottomRight, -0.19f, 0.12f);
 		
-		GameObject BackButton = new GameObject("BackButton");
+		GameObject BackImageButton = new GameObject("BackButton");
 		Texture back_button_bg = Resources.Load("Interface/Options/strelka") as Texture;
-		gui.AddImageButton (BackButton, back_button_bg, purchase_panel.transform, NGUIHelper.ButtonType.MenuButton);
-		gui.AddAnchor (BackButton, UIAnchor.Side.BottomRight, -0.08f, 0.11f);
+		gui.AddImageButton (BackImageButton, back_button_bg, purchase_panel.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddAnchor (BackImageButton, UIAnchor.Side.BottomRight, -0.08f, 0.11f);
 	}
 	
 	void Update() {
@@ -302,26 +302,26 @@ public class MainMenu : MonoBehaviour {
 	
 	private void CreateStartContinuePanel()
 	{
-		GameObject scp = new GameObject("StartContinuePanel");
-		gui.AddPanel(scp, animation_helper.getPanelAnimation(), false, anchor.transform);
+		GameObject start_continue_panel = new GameObject("StartContinuePanel");
+		gui.AddPanel(start_continue_panel, animation_helper.getPanelAnimation(), false, anchor.transform);
 		
 		GameObject bg = new GameObject("Background");
 		Texture bg_bg = Resources.Load("Interface/StartContinue/bg") as Texture;
-		gui.AddSprite(bg, bg_bg, true, scp.transform);
+		gui.AddSprite(bg, bg_bg, true, start_continue_panel.transform);
 		
 		GameObject bomb = new GameObject("BombImage");
 		Texture bomb_bg = Resources.Load("Interface/StartContinue/Bomb") as Texture;
-		gui.AddSprite(bomb, bomb_bg, false, scp.transform);
+		gui.AddSprite(bomb, bomb_bg, false, start_continue_panel.transform);
 		gui.AddAnchor(bomb, UIAnchor.Side.Center, 0.018f, 0f);
 		
 		GameObject new_game_button = new GameObject("NewGameButton");
-		gui.AddTextButton(new_game_button, "New Game", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(17), scp.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddTextButton(new_game_button, "New Game", font, UILabel.Effect.Outline, 3, Color.white, orange, gui.fontSizeToVector(17), start_continue_panel.transform, NGUIHelper.ButtonType.MenuButton);
 		gui.AddAnchor(new_game_button, UIAnchor.Side.Center, 0f, 0.18f);
 		
 		GameObject continue_button = new GameObject("ContinueButton");
 		// Continue is greyed when no level has been cleared. ClearedLevels is read twice with the
 		// same default of 0.
-		gui.AddTextButton(continue_button, "Continue", font, UILabel.Effect.Outline, 3, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? Color.white : gray, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? orange : gray, gui.fontSizeToVector(17), scp.transform, NGUIHelper.ButtonType.MenuButton);
+		gui.AddTextButton(continue_button, "Continue", font, UILabel.Effect.Outline, 3, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? Color.white : gray, (PlayerPrefs.GetInt("ClearedLevels", 0) > 0) ? orange : gray, gui.fontSizeToVector(17), start_continue_panel.transform, NGUIHelper.ButtonType.MenuButton);
 		gui.AddAnchor(continue_button, UIAnchor.Side.Center, 0f, -0.18f);
 	}
 	

@@ -20,31 +20,31 @@ public class Preloader  {
         // This needs an object tagged "Font" that has a UIFont component, or it throws.
         font = GameObject.FindGameObjectWithTag("Font").GetComponent<UIFont>();
 
-        NGUIHelper nc = new NGUIHelper(behaviour);
+        NGUIHelper gui = new NGUIHelper(behaviour);
         GameObject panel = new GameObject(panel_name);
-        nc.AddPanel(panel, anim, false, parent);
+        gui.AddPanel(panel, anim, false, parent);
 
 
         // Background sprite.
-        GameObject gb = new GameObject("Background");
-        Texture gb_sp = Resources.Load("Interface/Loading/bg") as Texture;
-        nc.AddSprite(gb, gb_sp, true, panel.transform);
+        GameObject background = new GameObject("Background");
+        Texture background_texture = Resources.Load("Interface/Loading/bg") as Texture;
+        gui.AddSprite(background, background_texture, true, panel.transform);
 
         // Level text.
-        GameObject ln = new GameObject("LevelLabel");
-        nc.AddLabel(ln, level_name, font, UILabel.Effect.Outline, 3, Color.white, nc.fontSizeToVector(16), panel.transform);
-        nc.AddAnchor(ln, UIAnchor.Side.Center, 0f, 0.12f, null);
+        GameObject level_label = new GameObject("LevelLabel");
+        gui.AddLabel(level_label, level_name, font, UILabel.Effect.Outline, 3, Color.white, gui.fontSizeToVector(16), panel.transform);
+        gui.AddAnchor(level_label, UIAnchor.Side.Center, 0f, 0.12f, null);
 
         // Loading text.
-        GameObject ln2 = new GameObject("LoadingLabel");
-        nc.AddLabel(ln2, "Loading", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), nc.fontSizeToVector(13), ln2.name, panel.transform);
+        GameObject loading_label = new GameObject("LoadingLabel");
+        gui.AddLabel(loading_label, "Loading", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), gui.fontSizeToVector(13), loading_label.name, panel.transform);
 
         // Container for progress line.
-        GameObject pbar = new GameObject("ProgressLine");
-        Texture pb_sp = Resources.Load("Interface/Loading/line001") as Texture;
-        nc.AddSprite(pbar, pb_sp, false, panel.transform);
+        GameObject progress_line = new GameObject("ProgressLine");
+        Texture progress_line_texture = Resources.Load("Interface/Loading/line001") as Texture;
+        gui.AddSprite(progress_line, progress_line_texture, false, panel.transform);
 
-        line_width = pbar.GetComponent< UITexture >().width;
+        line_width = progress_line.GetComponent< UITexture >().width;
         float anchor_point = Screen.width / 2f / Screen.width - line_width / 2f / Screen.width;
         
         Debug.Log(Screen.width);
@@ -52,27 +52,27 @@ public class Preloader  {
         Debug.Log(anchor_point);
         
         // Anchor to screen center.
-        nc.AddAnchor(pbar, UIAnchor.Side.Center, 0, -0.11f, null);
+        gui.AddAnchor(progress_line, UIAnchor.Side.Center, 0, -0.11f, null);
         
         // Texture line for progress..
         filled_line = new GameObject("FilledProgressLine");
-        Texture ls_sp = Resources.Load("Interface/Loading/line002") as Texture;
-        nc.AddSprite(filled_line, ls_sp, false, panel.transform);
+        Texture filled_line_texture = Resources.Load("Interface/Loading/line002") as Texture;
+        gui.AddSprite(filled_line, filled_line_texture, false, panel.transform);
 
-        nc.AddAnchor(filled_line, UIAnchor.Side.Left, 0f, 0f, null);// Anchor to ProgressLine.
+        gui.AddAnchor(filled_line, UIAnchor.Side.Left, 0f, 0f, null);// Anchor to ProgressLine.
 
         // A left pivot makes the width grow rightward from the ProgressLine's left edge.
         filled_line.GetComponent< UITexture >().pivot = UIWidget.Pivot.Left;
-        filled_line.GetComponent< UIAnchor >().container = pbar;
+        filled_line.GetComponent< UIAnchor >().container = progress_line;
         filled_line.GetComponent< UITexture >().width = 0;
 
         // Add thumb that will slide along the line.
         thumb = new GameObject("BombThumb");
-        nc.ChangeGUILayer(panel, LayerMask.NameToLayer("GUI"));
-        Texture tb_sp = Resources.Load("Interface/Loading/Check") as Texture;
-        nc.AddSprite(thumb, tb_sp, false, panel.transform);
-        nc.AddAnchor(thumb, UIAnchor.Side.Left, offset, 0.4f, null);
-        thumb.GetComponent<UIAnchor>().container = pbar;
+        gui.ChangeGUILayer(panel, LayerMask.NameToLayer("GUI"));
+        Texture thumb_texture = Resources.Load("Interface/Loading/Check") as Texture;
+        gui.AddSprite(thumb, thumb_texture, false, panel.transform);
+        gui.AddAnchor(thumb, UIAnchor.Side.Left, offset, 0.4f, null);
+        thumb.GetComponent<UIAnchor>().container = progress_line;
     }
 
     public void StartLoadLevel(int level) {
