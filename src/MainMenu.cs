@@ -144,7 +144,7 @@ public class MainMenu : MonoBehaviour {
 		gui.AddSprite(bg, bg_bg, true, options_panel.transform);
 		
 		GameObject options = new GameObject("OptionsLabel");
-		gui.AddLabel (options, "Options", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), gui.fontSizeToVector(19), options.name, options_panel.transform);
+		gui.AddLabel (options, "Options", font, UILabel.Effect.Outline, 3, orange, gui.fontSizeToVector(19), options.name, options_panel.transform);
 		gui.AddAnchor (options, UIAnchor.Side.TopLeft, 0.23f, -0.11f);
 		options.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		
