@@ -295,7 +295,7 @@ public class AStarPathfinder : MonoBehaviour
     {
         for (int i = 0; i < path.Length; i++)
         {
-            GameObject dot = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Sphere);
+            GameObject dot = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             dot.transform.position = VectorHelper.getVectorXZ(path[i]);
             dot.transform.localScale = new Vector3(30, 30, 30);
             dot.renderer.material.color = Color.green;

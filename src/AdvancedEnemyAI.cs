@@ -166,7 +166,6 @@ public class AdvancedEnemyAI : EnemyAI
                 }
 
                 path = new List<Vector3>();
-                path.Clear();
                 path.AddRange(p);
                 pathIndex = 0;
             });

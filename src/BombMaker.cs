@@ -18,29 +18,25 @@ public class BombMaker : MonoBehaviour {
 		// type. With both counters at 0, nothing is dropped.
 		if (gameplay.ui.bomb_counter.GetValue() > 0 && type == Bomb.BombType.SimpleBomb) {
 			bomb = Instantiate (Resources.Load ("Objects/Bomb", typeof(GameObject)), 
-			                    new Vector3(transform.position.x, transform.position.y,
-				            transform.position.z), 
+			                    transform.position, 
 			                    Quaternion.Euler(100f, 100f, 100f)) as GameObject;
 			bomb.AddComponent<Bomb>().type = type;
 			gameplay.ui.bomb_counter.SetValue(gameplay.ui.bomb_counter.GetValue()-1);
 		} else if(gameplay.ui.superbomb_counter.GetValue() > 0 && type==Bomb.BombType.SuperBomb) {
 			bomb = Instantiate (Resources.Load ("Objects/SuperBomb", typeof(GameObject)), 
-			                    new Vector3(transform.position.x, transform.position.y,
-				            transform.position.z), 
+			                    transform.position, 
 			                    Quaternion.Euler(100f, 100f, 100f)) as GameObject;
 			bomb.AddComponent<Bomb>().type = type;
 			gameplay.ui.superbomb_counter.SetValue(gameplay.ui.superbomb_counter.GetValue()-1);
 		} else if(gameplay.ui.bomb_counter.GetValue() > 0) {
 			bomb = Instantiate (Resources.Load ("Objects/Bomb", typeof(GameObject)), 
-			                    new Vector3(transform.position.x, transform.position.y,
-				            transform.position.z), 
+			                    transform.position, 
 			                    Quaternion.Euler(100f, 100f, 100f)) as GameObject;
 			bomb.AddComponent<Bomb>().type = Bomb.BombType.SimpleBomb;
 			gameplay.ui.bomb_counter.SetValue(gameplay.ui.bomb_counter.GetValue()-1);
 		} else if(gameplay.ui.superbomb_counter.GetValue() > 0) {
 			bomb = Instantiate (Resources.Load ("Objects/SuperBomb", typeof(GameObject)), 
-			                    new Vector3(transform.position.x, transform.position.y,
-				            transform.position.z), 
+			                    transform.position, 
 			                    Quaternion.Euler(100f, 100f, 100f)) as GameObject;
 			bomb.AddComponent<Bomb>().type = Bomb.BombType.SuperBomb;
 			gameplay.ui.superbomb_counter.SetValue(gameplay.ui.superbomb_counter.GetValue()-1);
@@ -118,18 +114,14 @@ public class BombMaker : MonoBehaviour {
 		HideBomb (activated_bombs[0]);
 		
 		if (activated_bombs [0].GetComponent<Bomb> ().type == Bomb.BombType.SimpleBomb) {
-			GameObject explode = Instantiate (Resources.Load ("Objects/Explode", typeof(GameObject)), 
-			                                  new Vector3(activated_bombs [0].transform.position.x, 
-			                                              activated_bombs [0].transform.position.y, 
-			                                              activated_bombs [0].transform.position.z), 
-			                                  Quaternion.Euler(90f, 0f, 0f)) as GameObject;
+			Instantiate (Resources.Load ("Objects/Explode", typeof(GameObject)), 
+			             activated_bombs [0].transform.position, 
+			             Quaternion.Euler(90f, 0f, 0f));
 			
 		} else {
-			GameObject explode = Instantiate (Resources.Load ("Objects/SuperExplode", typeof(GameObject)), 
-			                                  new Vector3(activated_bombs [0].transform.position.x, 
-			                                              activated_bombs [0].transform.position.y, 
-			                                              activated_bombs [0].transform.position.z), 
-			                                  Quaternion.Euler(90f, 0f, 0f)) as GameObject;
+			Instantiate (Resources.Load ("Objects/SuperExplode", typeof(GameObject)), 
+			             activated_bombs [0].transform.position, 
+			             Quaternion.Euler(90f, 0f, 0f));
 		}
 		gameplay.sound_player.Play (SoundPlayer.SoundType.Explosion);
 		Destroy (activated_bombs [0]);

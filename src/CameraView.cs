@@ -23,7 +23,6 @@ public class CameraView : MonoBehaviour {
 		topBorder = GameObject.Find ("TopBorder");
 		bottomBorder = GameObject.Find ("BottomBorder");
 		
-		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		RaycastHit hit;
 		Vector3 rayPos= Vector3.zero;
 		

@@ -42,7 +42,6 @@ public class EnemyAI : MonoBehaviour
         enemy_animation["Walk"].speed = walk_speed / 50;
         enemy_animation["Run"].speed = run_speed / 150;
         enemy_animation["Attack1"].speed = attack_speed;
-        enemy_animation["Attack1"].speed = attack_speed;
 
         currentAnimationName = "Walk";
         gameplay = GameObject.Find("MAIN").GetComponent<GamePlay>();

@@ -55,8 +55,7 @@ public class Explosion : MonoBehaviour {
     /// </summary>
     private int enemyCount(){
         int enemy_count = 0;
-        GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach(GameObject enemy in enemys)
+        foreach(GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
             if(enemy.GetComponent<EnemyAI>() != null)
                 enemy_count++;
 

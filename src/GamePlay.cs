@@ -148,7 +148,7 @@ public class GamePlay : MonoBehaviour {
 			} else {
 				PlayerPrefs.SetInt ("totalsuperbombs", 0);
 			}
-			if ((int)ui.timer.GetLevelTime()>120) {
+			if (ui.timer.GetLevelTime()>120) {
 				PlayerPrefs.SetInt ("totaltime", (int)ui.timer.GetLevelTime() - 120);
 			} else {
 				PlayerPrefs.SetInt ("totaltime", 0);

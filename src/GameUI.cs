@@ -163,12 +163,9 @@ public class GameUI : MonoBehaviour {
         gui.AddAnchor(level_label, UIAnchor.Side.TopRight, -0.05f,-0.05f);   
 
 
-        GameObject show_score = new GameObject("ShowScore"); 
+        show_score = new GameObject("ShowScore"); 
         gui.AddLabel(show_score, "", font, UILabel.Effect.Outline, 3, new Color32(255, 180, 0, 255), gui.fontSizeToVector(20), game_panel.transform); 
         gui.AddAnchor(show_score, UIAnchor.Side.Center, 0f, 0f);
-        // The object here is the same one; the assignment simply exposes it through the public
-        // field.
-        this.show_score = show_score.GetComponent<UILabel>().gameObject;
     }
     private void CreatePausePanel(){
         GameObject pause_panel = new GameObject("PausePanel");

@@ -14,7 +14,7 @@ public class RaycastWalk : MonoBehaviour
     public Ray FindDirection(GameObject enemy)
     {
         enemy.transform.position = VectorHelper.getVectorWithY(enemy.transform.position, 17.2f);
-        Path forwardPath, leftPath, rightPath, backwardPath;
+        Path forwardPath, leftPath, rightPath;
 
         var forward = enemy.transform.TransformDirection(Vector3.forward);
         var left = enemy.transform.TransformDirection(Vector3.left);
