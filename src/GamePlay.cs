@@ -163,13 +163,13 @@ public class GamePlay : MonoBehaviour {
 					Singletone<GooglePlayManager>.instance.submitScoreById("YOUR_LEADERBOARD_ID", PlayerPrefs.GetInt("Score"));
 				}
 			}
-                    sound_player.Stop(SoundPlayer.SoundType.Music);
-                    sound_player.Play(SoundPlayer.SoundType.Win,true);
-                    animation_helper.ReplacePanel ("GamePanel", "WinPanel");
-	                foreach (GameObject enemy in GameObject.FindGameObjectsWithTag ("Enemy")) {
-	                    enemy.GetComponent<Animation> ().Play ("Death");
-	                    enemy.GetComponent<EnemyAI> ().enabled = false;
-	                }
+			sound_player.Stop(SoundPlayer.SoundType.Music);
+			sound_player.Play(SoundPlayer.SoundType.Win,true);
+			animation_helper.ReplacePanel ("GamePanel", "WinPanel");
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag ("Enemy")) {
+				enemy.GetComponent<Animation> ().Play ("Death");
+				enemy.GetComponent<EnemyAI> ().enabled = false;
+			}
 		}
 	}
 	

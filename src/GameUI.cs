@@ -27,9 +27,9 @@ public class GameUI : MonoBehaviour {
 		// The panels must exist before the GUI layer is applied, so that every child widget moves
 		// to that layer.
 		CreateGamePanel();
-		  CreatePausePanel();
-		  CreateWinPanel();
-		  CreateLosePanel();
+		CreatePausePanel();
+		CreateWinPanel();
+		CreateLosePanel();
 
         gui.ChangeGUILayer(gameObject, LayerMask.NameToLayer("GUI"));
 	}
